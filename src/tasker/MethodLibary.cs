@@ -1,0 +1,9 @@
+namespace tasker
+{
+    /// <summary>
+    /// The steps that a task runs
+    /// </summary>
+    public class MethodLibary
+    {
+    }
+}
